@@ -51,8 +51,8 @@ namespace UnityButton {
     [Register(typeof(IControlFactory), "UnityButton")]
     public class UnityButtonFactory : ControlFactory<UnityButton> {
         public override IControl Mount(GameObject root) {
-            var button = root.AddComponent<UnityButton>();
-            button.TextControl = new GameObject("Text").AddComponent<UnityText.UnityText>();
+            var button = (UnityButton)base.Mount(root);
+            button.TextControl = (UnityText.UnityText)new UnityText.UnityTextFactory().Create();
             return button;
         }
     }
