@@ -21,10 +21,10 @@ namespace VideoPlayerControl {
         /// bottom bars, a button skin for each button, and separate progress and volume skins.
         /// </summary>
         protected override void OnApply(GameObject target) {
-            var tplayer = target.GetComponent<OwnBuilt.UI.VideoPlayer>();
+            var player = target.GetComponent<OwnBuilt.UI.VideoPlayer>();
             
             // Both bars take Define.TopBg, so they always share one background.
-            base.RegisterAsSkin(new GameObject[]{tplayer.TopArea.gameObject,tplayer.BottomArea.gameObject}, new UnityImageSkinSuite(){DefaultIdentifier = DefaultIdentifier,AssetName = Define.TopBg});
+            base.RegisterAsSkin(new GameObject[]{player.TopArea.gameObject,player.BottomArea.gameObject}, new UnityImageSkinSuite(){DefaultIdentifier = DefaultIdentifier,AssetName = Define.TopBg});
 
             // One ButtonSkinDefine instance is reused and refilled for each button. This only
             // works if RegisterAsSkin does not keep a reference to it; otherwise every button
@@ -35,49 +35,49 @@ namespace VideoPlayerControl {
             skin.Pressed = Define.BigPlayBtnHighlight;
             skin.Highlight = Define.BigPlayBtnHighlight;
             skin.Disable = Define.BigPlayBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnPlayMid.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnPlayMid.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             skin.Normal = Define.PlayBtnNormal;
             skin.Pressed = Define.PlayBtnHighlight;
             skin.Highlight = Define.PlayBtnHighlight;
             skin.Disable = Define.PlayBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnPlay.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnPlay.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             skin.Normal = Define.PauseBtnNormal;
             skin.Pressed = Define.PauseBtnHighlight;
             skin.Highlight = Define.PauseBtnHighlight;
             skin.Disable = Define.PauseBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnPause.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnPause.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             skin.Normal = Define.NextBtnNormal;
             skin.Pressed = Define.NextBtnHighlight;
             skin.Highlight = Define.NextBtnHighlight;
             skin.Disable = Define.NextBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnNext.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnNext.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             // The close button is the only one with a distinct pressed image.
             skin.Normal = Define.BtnCloseNormal;
             skin.Pressed = Define.BtnClosePressed;
             skin.Highlight = Define.BtnCloseHighlight;
             skin.Disable = Define.BtnCloseNormal;
-            base.RegisterAsSkin(tplayer.BtnClose.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnClose.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             skin.Normal = Define.FullScreenBtnNormal;
             skin.Pressed = Define.FullScreenBtnHighlight;
             skin.Highlight = Define.FullScreenBtnHighlight;
             skin.Disable = Define.FullScreenBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnFullScreen.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnFullScreen.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             skin.Normal = Define.LiteScreenBtnNormal;
             skin.Pressed = Define.LiteScreenBtnHighlight;
             skin.Highlight = Define.LiteScreenBtnHighlight;
             skin.Disable = Define.LiteScreenBtnNormal;
-            base.RegisterAsSkin(tplayer.BtnExitFullScreen.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
+            base.RegisterAsSkin(player.BtnExitFullScreen.gameObject, new UnityButtonSkinSuite(){DefaultIdentifier = DefaultIdentifier,ButtonSkinDefine = skin});
             
             // Progress and volume skins are created without the shared DefaultIdentifier, so they
             // fall back to their own defaults.
-            base.RegisterAsSkin(tplayer.PlayProgress.gameObject, new PlayProgressSkin());
-            base.RegisterAsSkin(tplayer.VolumeComponent.gameObject, new VolumeControlSkin()); 
+            base.RegisterAsSkin(player.PlayProgress.gameObject, new PlayProgressSkin());
+            base.RegisterAsSkin(player.VolumeComponent.gameObject, new VolumeControlSkin()); 
         }
     }
 }
