@@ -78,8 +78,7 @@ namespace VideoPlayerControl {
                 throw new NotFoundComponentException("controlFactory");
             }
 
-            var control = controlFactory.Mount(controlTemplate);
-            return control;
+            return controlFactory.Mount(controlTemplate);
         }
     }
 }
